@@ -126,6 +126,7 @@ namespace rbnr {
         private void img_changed(object sender, SizeChangedEventArgs e) {
             tb_load_img.Text = "";
             check_timer.Stop();
+            img_change_size();
         }
         
         /// <summary>
