@@ -298,6 +298,7 @@ namespace rbnr
             current_bnr_count = bnr_count - total_delete;
             preview_count = 0;
             preview_err = 0;
+            check_input();
 
             // 配列の指定
 	        top_list = new double[current_bnr_count];			// 配置位置（Top）
