@@ -12,6 +12,17 @@ using Xunit;
 static class Pages {
     public static readonly string Folder = Directory.CreateTempSubdirectory("rbnr-tests").FullName;
 
+    // The user's isolated store lies in the tests' folder, not in the user's own.
+    static Pages() {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Folder, "store"));
+    }
+
+    public static void EmptyStore() {
+        if (Directory.Exists(Path.Combine(Folder, "store"))) {
+            Directory.Delete(Path.Combine(Folder, "store"), true);
+        }
+    }
+
     public static string Editor {
         get {
             string folder = AppContext.BaseDirectory;
