@@ -201,10 +201,6 @@ namespace System.Windows {
             return null;
         }
 
-        internal bool IsLoaded {
-            get { return loaded; }
-        }
-
         // Joining the shown tree raises Loaded, the element's own first, then its children's.
         internal void Join() {
             if (!loaded) {

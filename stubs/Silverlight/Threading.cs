@@ -59,8 +59,11 @@ namespace System.Windows.Threading {
         }
 
         internal static void RunUntil(TimeSpan until) {
-            while (due.Count > 0 && due.Keys.First().Item1 <= until) {
+            while (due.Count > 0) {
                 KeyValuePair<(TimeSpan, long), Action> next = due.First();
+                if (next.Key.Item1 > until) {
+                    break;
+                }
                 due.Remove(next.Key);
                 if (next.Key.Item1 > Now) {
                     Now = next.Key.Item1;

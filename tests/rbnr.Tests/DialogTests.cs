@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading;
-using System.Windows;
 using System.Windows.Controls;
 using Xunit;
 
@@ -12,10 +11,6 @@ public class DialogTests {
         return EditorTests.Editor(OneRow.Concat(actions).ToArray());
     }
 
-    private static bool Shown(Plugin plugin, string name) {
-        return plugin.Find(name).Visibility == Visibility.Visible;
-    }
-
     // Each listed setup's first line: "データ N　time 更新".
     private static string[] Listed(Plugin plugin) {
         return ((Panel)plugin.Find("can_recent_dat")).Children.Select(row => ((TextBlock)((Panel)row).Children[0]).Text).ToArray();
@@ -25,11 +20,11 @@ public class DialogTests {
     public void SaveAddsNewestFirstOverwritesRenamesDeletesAndKeepsThemAcrossRestarts() {
         Pages.EmptyStore();
         Plugin plugin = Editor("click btn_save");
-        Assert.True(Shown(plugin, "can_nodata"));
+        Assert.True(EditorTests.Shown(plugin, "can_nodata"));
         EditorTests.Do(plugin, "type tb_new_title first", "click btn_add_save");
         Assert.Equal("データを保存しました。", EditorTests.Text(plugin, "tb_msg"));
         EditorTests.Do(plugin, "click OKButton", "type tb_size_width 200", "click btn_save", "type tb_new_title second", "click btn_add_save", "click OKButton", "click btn_save");
-        Assert.False(Shown(plugin, "can_nodata"));
+        Assert.False(EditorTests.Shown(plugin, "can_nodata"));
         Assert.Equal(("second", "first"), (EditorTests.Text(plugin, "title0"), EditorTests.Text(plugin, "title1")));
         Thread.Sleep(1100);
         EditorTests.Do(plugin, "click CancelButton", "type tb_size_width 300", "click btn_save", "type title1 first again", "click submit1", "click OKButton", "click btn_save");
@@ -46,7 +41,7 @@ public class DialogTests {
     public void LoadListsTheSetupsAndRebuildsTheEditorFromOne() {
         Pages.EmptyStore();
         Plugin plugin = Editor("click btn_load");
-        Assert.True(Shown(plugin, "can_nodata"));
+        Assert.True(EditorTests.Shown(plugin, "can_nodata"));
         EditorTests.Do(plugin, "click CancelButton", "type bnr0/tb_url http://a.example/", "click radio_display_2", "type tb_cols 3", "click radio_rnd_2",
             "click btn_save", "click btn_add_save", "click OKButton", "click radio_display_1", "click radio_rnd_1", "click btn_add", "click btn_load");
         Assert.Equal("（任意のタイトルを設定してください）", ((TextBlock)((Panel)((Panel)plugin.Find("can_recent_dat")).Children[0]).Children[2]).Text);
@@ -61,9 +56,9 @@ public class DialogTests {
     public void DeletingTheLastSetupLeavesTheNoDataNotice() {
         Pages.EmptyStore();
         Plugin plugin = Editor("click btn_save", "click btn_add_save", "click OKButton", "click btn_save", "click delete0", "click OKButton", "click btn_save");
-        Assert.True(Shown(plugin, "can_nodata"));
+        Assert.True(EditorTests.Shown(plugin, "can_nodata"));
         EditorTests.Do(plugin, "click CancelButton", "click btn_load");
-        Assert.True(Shown(plugin, "can_nodata"));
+        Assert.True(EditorTests.Shown(plugin, "can_nodata"));
         Assert.Empty(Listed(plugin));
     }
 }

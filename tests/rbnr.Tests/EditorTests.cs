@@ -29,7 +29,7 @@ public class EditorTests {
         return shown.Visibility == Visibility.Visible ? ToolTipService.GetToolTip(plugin.Find(icon + "/btn_err")) : null;
     }
 
-    private static bool Shown(Plugin plugin, string name) {
+    internal static bool Shown(Plugin plugin, string name) {
         return plugin.Find(name).Visibility == Visibility.Visible;
     }
 
