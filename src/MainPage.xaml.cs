@@ -174,7 +174,8 @@ namespace rbnr
 								// leaves that banner in the shuffled pool, otherwise it is
 								// "row_col", counted from 1.
 								static_list = args["Static"].Split('-');
-								if (source_list.Length != static_list.Length)
+								// Group must be "cols_rows_gap" in digits, with at least one column.
+								if (source_list.Length != static_list.Length || !Regex.IsMatch(args["Group"], @"^0*[1-9][0-9]*_[0-9]+_[0-9]+$"))
 								{
 									bnr_err_flg++;
 								}
@@ -191,7 +192,7 @@ namespace rbnr
 									if (static_list[i] != "")
 									{
 										string[] static_temp = static_list[i].Split('_');
-										if (static_temp.Length != 2)
+										if (static_temp.Length != 2 || !Regex.IsMatch(static_list[i], @"^[0-9]+_[0-9]+$"))
 										{
 											bnr_err_flg++;
 											break;
@@ -199,6 +200,12 @@ namespace rbnr
 										// Slot = (row-1) * columns + (col-1); with Group "3_..." a
 										// value "2_1" fixes the banner at slot 3.
 										int flg = (int.Parse(static_temp[0]) - 1) * int.Parse(group_list[0]) + (int.Parse(static_temp[1]) - 1);
+										// A slot outside the grid, or one that another banner already holds, is an error.
+										if (flg < 0 || flg >= static_flg.Length || static_flg[flg] >= 0)
+										{
+											bnr_err_flg++;
+											break;
+										}
 										static_flg[flg] = i;
 										static_buff += flg.ToString() + "_";
 									}
@@ -439,6 +446,11 @@ namespace rbnr
 
 		private void animation_fade()
 		{
+			// A fade that the next tick cuts short is finished first, so the count still moves on.
+			if (a_fade.GetCurrentState() == ClockState.Active)
+			{
+				a_fade_completed(a_fade, EventArgs.Empty);
+			}
 			a_fade.Stop();
 
 			if (animation_count == source_list.Length)

@@ -77,9 +77,8 @@ namespace rbnr {
         
         private void check_timer_img(object sender, EventArgs e) {
             check_timer_count++;
-            // This check runs before the size check, so on the last tick a loaded image hides the
-            // loading text but the error text stays set.
-            if (check_timer_count > retry_limit) {
+            // A picture that has loaded by the last tick shows no error.
+            if (check_timer_count > retry_limit && !(img_bnr_test.ActualWidth > 0 && img_bnr_test.ActualHeight > 0)) {
                 can_err.Opacity = 1;
                 tb_err.Text = "エラー：画像が読み込めません\n設定URL[" + set_source + "]";
                 tb_load_img.Text = "";

@@ -56,12 +56,13 @@ namespace rbnr
 
                 if (dat_load.Length > 5)
                 {
-                    // Rows are 50 high; past five records the list grows, e.g. 7 records give (7 -
-                    // 1) * 50 = 300.
-                    can_recent_dat.Height = (dat_load.Length - 1) * 50;
+                    // Rows are 50 high; past five records the list grows, e.g. 7 records give 7 * 50
+                    // = 350.
+                    can_recent_dat.Height = dat_load.Length * 50;
                 }
 
-                can_nodata.Visibility = Visibility.Collapsed;
+                // An empty store lists nothing and shows the notice.
+                can_nodata.Visibility = dat_load_o == "" ? Visibility.Visible : Visibility.Collapsed;
 
 
                 if (dat_load.Length > 0)
@@ -84,8 +85,12 @@ namespace rbnr
         {
             for (int i = 0; i < dat_load.Length; i++)
             {
-                // Each record needs at least three tab fields, or indexing dat_set[2] throws.
+                // Each record needs at least three tab fields; a shorter line gets no row.
                 string[] dat_set = dat_load[i].Split('\t');
+                if (dat_set.Length < 3)
+                {
+                    continue;
+                }
 
                 Canvas can_dat = new Canvas();
 

@@ -61,11 +61,12 @@ namespace rbnr {
                 dat_load_o = IsolatedStorageSettings.ApplicationSettings["rbnr"].ToString();
                 dat_load = dat_load_o.Split('\n');
                 // Rows are 50 pixels high, so the canvas grows once there are five or more
-                // records; 6 records give 250.
+                // records; 6 records give 300.
                 if (dat_load.Length > 4) {
-                    can_recent_dat.Height = (dat_load.Length - 1) * 50;
+                    can_recent_dat.Height = dat_load.Length * 50;
                 }
-                can_nodata.Visibility = Visibility.Collapsed;
+                // An empty store lists nothing and shows the notice.
+                can_nodata.Visibility = dat_load_o == "" ? Visibility.Visible : Visibility.Collapsed;
                 // Split always gives at least one element, so this is always true.
                 if (dat_load.Length > 0) {
                     build_dat();
@@ -82,6 +83,10 @@ namespace rbnr {
             // edit, delete and rename handlers read it back from those names.
             for (int i = 0; i < dat_load.Length; i++) {
                 string[] items = dat_load[i].Split('\t');
+                // A line without title, settings and time (an empty last line) gets no row.
+                if (items.Length < 3) {
+                    continue;
+                }
                 Canvas can_row = new Canvas();
                 Canvas can_delete = new Canvas();
                 TextBlock tb_data_name = new TextBlock();
@@ -108,7 +113,7 @@ namespace rbnr {
                 btn_submit.Name = "submit" + i.ToString();
                 btn_submit.Click += (sender1, e1) => edit_save(btn_submit);
 
-                // items[2] is the time, so a line with fewer than two tabs throws here.
+                // items[2] is the time.
                 tb_data_name.Text = "データ " + (i + 1).ToString() + "\u3000" + items[2];
                 rect_delete.Height = 19;
                 rect_delete.Width = 115;
@@ -198,11 +203,13 @@ namespace rbnr {
             set_time_now();
             // A new record goes first, so the newest is listed at the top; a newline is added only
             // when older data exists.
-            current_data = tb_new_title.Text + "\t" + current_data + "\t" + time_now;
+            // The record is built apart from current_data, so a second try after a failed write
+            // holds the settings once; the placeholder is no title.
+            string record = (tb_new_title.Text == tb_default_txt ? "" : tb_new_title.Text) + "\t" + current_data + "\t" + time_now;
             if (dat_load_o != null && dat_load_o != "") {
-                current_data += "\n";
+                record += "\n";
             }
-            string data = current_data + dat_load_o;
+            string data = record + dat_load_o;
             write_data(data, 1);
         }
         
@@ -218,7 +225,7 @@ namespace rbnr {
                     TextBox tb = (TextBox)FindName("title" + i.ToString());
                     // The chosen row keeps the title typed in its box but takes the current
                     // settings and a new time.
-                    data = data + tb.Text + "\t" + current_data + "\t" + time_now;
+                    data = data + (tb.Text == tb_default_txt ? "" : tb.Text) + "\t" + current_data + "\t" + time_now;
                 } else {
                     data += dat_load[i];
                 }
@@ -259,10 +266,12 @@ namespace rbnr {
             for (int i = 0; i < dat_load.Length; i++) {
                 string[] items = dat_load[i].Split('\t');
                 TextBox tb = (TextBox)FindName("title" + i.ToString());
-                // Empty lines write no fields but keep their separator, so the line count stays
-                // the same.
-                if (dat_load[i] != "") {
-                    data = data + tb.Text + "\t" + items[1] + "\t" + items[2];
+                // Lines without a row (an empty last line) are kept as they are, with their
+                // separator, so the line count stays the same; the placeholder is no title.
+                if (tb != null) {
+                    data = data + (tb.Text == tb_default_txt ? "" : tb.Text) + "\t" + items[1] + "\t" + items[2];
+                } else {
+                    data += dat_load[i];
                 }
                 if (i < dat_load.Length - 1) {
                     data += "\n";

@@ -408,11 +408,11 @@ namespace rbnr
                     // 位置固定が指定されていたら確認
                     if (temp_bnr.bnr_static != "")
                     {
-                        // Static values are "row_col"; check_static holds them joined with "-", so
-                        // a repeat like "2_1-" marks a duplicate position.
+                        // Static values are "row_col"; check_static holds each followed by "-", and
+                        // the leading "-" keeps "1_1" from matching inside "11_1-".
                         string[] static_preview = temp_bnr.bnr_static.Split('_');
                         // 同じ設定の位置固定がある場合はエラー
-                        if (check_static.Contains(temp_bnr.bnr_static + "-"))
+                        if (("-" + check_static).Contains("-" + temp_bnr.bnr_static + "-"))
                         {
                             temp_bnr.err_static_msg = "エラー：「位置設定」が同じものがあります";
                             preview_err++;
@@ -819,25 +819,26 @@ namespace rbnr
                 if (System.Text.RegularExpressions.Regex.IsMatch(tb_check, "^[0-9]+$") == true)
                 {
                     // 0以下を入力していたらエラー
-                    if (int.Parse(tb_check) < 1 && textbox_list_basic[i, 2] == "0")
+                    if (double.Parse(tb_check) < 1 && textbox_list_basic[i, 2] == "0")
                     {
                         num_err_msg = "エラー：" + textbox_list_basic[i, 1] + "は1以上の半角数字で記入してください（整数のみ）";
                         num_err++;
                     }
                     // 0以下を入力していたらエラー
-                    if (int.Parse(tb_check) <= 0 && textbox_list_basic[i, 2] == "1")
+                    if (double.Parse(tb_check) <= 0 && textbox_list_basic[i, 2] == "1")
                     {
                         num_err_msg = "エラー：" + textbox_list_basic[i, 1] + "は0より大きい半角数字で記入してください（小数点以下設定可能）";
                         num_err++;
                     }
                     // 0未満を入力していたらエラー
-                    if (int.Parse(tb_check) < 0 && textbox_list_basic[i, 2] == "2")
+                    if (double.Parse(tb_check) < 0 && textbox_list_basic[i, 2] == "2")
                     {
                         num_err_msg = "エラー：" + textbox_list_basic[i, 1] + "は0以上の半角数字で記入してください（整数のみ）";
                         num_err++;
                     }
                     // SLの制限より大きな値を入力していたら制限値に書き換える
-                    if (int.Parse(tb_check) > int.Parse(textbox_list_basic[i, 4]))
+                    // （小数点ありは小数点込みの値で比べる。先頭の0は"."や".5"を読めるようにするため）
+                    if (double.Parse("0" + tmp.Text) > int.Parse(textbox_list_basic[i, 4]))
                     {
                         // Setting Text can fire TextChanged handlers, which call check_input
                         // again.
@@ -1277,6 +1278,10 @@ namespace rbnr
             dat_group = "";
             dat_static = "Static=";
             check_static = "";
+
+            // グループ表示で共通設定に誤りがある場合は、表示サイズを計算できないため保存しない
+            check_input();
+            if (radio_display_2.IsChecked == true && num_err > 0) { return; }
 
             // 設定を確認する
             preview_set_bnr();

@@ -132,8 +132,12 @@ namespace rbnr
 
         private void click_url(object sender, RoutedEventArgs e)
         {
-            Uri url = new Uri(tb_url.Text);
-            HtmlPage.Window.Navigate(url, "_blank");
+            // 絶対URLでないリンク先は開かない
+            Uri url;
+            if (Uri.TryCreate(tb_url.Text, UriKind.Absolute, out url))
+            {
+                HtmlPage.Window.Navigate(url, "_blank");
+            }
         }
 
         private void enter_image(object sender, MouseEventArgs e)
@@ -298,7 +302,7 @@ namespace rbnr
                     // Only plain digits pass, so blanks, signs and spaces are rejected here.
                     if (System.Text.RegularExpressions.Regex.IsMatch(tb_val, "^[0-9]+$"))
                     {
-                        if (int.Parse(tb_val) < 1 || int.Parse(tb_val) > limit)
+                        if (double.Parse(tb_val) < 1 || double.Parse(tb_val) > limit)
                         {
                             err = "エラー：" + textbox_list[i, 1] + "は1以上、" + limit + "以下の数値で記入してください（整数のみ）";
                             num_check++;

@@ -109,6 +109,12 @@ namespace System.Windows.Media.Animation {
     public abstract class Timeline : DependencyObject {
     }
 
+    public enum ClockState {
+        Active,
+        Filling,
+        Stopped
+    }
+
     public abstract class DoubleKeyFrame : DependencyObject {
         public double Value { get; set; }
         public KeyTime KeyTime { get; set; }
@@ -132,6 +138,7 @@ namespace System.Windows.Media.Animation {
 
         private readonly List<(DependencyObject, DependencyProperty)> held = new List<(DependencyObject, DependencyProperty)>();
         private int begun;
+        private bool active;
 
         // The control whose view holds the storyboard; target names are found from it.
         internal FrameworkElement Scope;
@@ -142,6 +149,7 @@ namespace System.Windows.Media.Animation {
 
         public void Begin() {
             Stop();
+            active = true;
             int run = begun;
             TimeSpan end = TimeSpan.Zero;
             foreach (DoubleAnimationUsingKeyFrames animation in Children) {
@@ -160,13 +168,20 @@ namespace System.Windows.Media.Animation {
             }
             Clock.At(end, delegate {
                 if (run == begun) {
+                    active = false;
                     Completed?.Invoke(this, EventArgs.Empty);
                 }
             });
         }
 
+        // Active from Begin until Completed, then Filling while the values hold, Stopped after Stop.
+        public ClockState GetCurrentState() {
+            return active ? ClockState.Active : held.Count > 0 ? ClockState.Filling : ClockState.Stopped;
+        }
+
         public void Stop() {
             begun++;
+            active = false;
             foreach ((DependencyObject target, DependencyProperty property) in held) {
                 target.Animate(property, null);
             }

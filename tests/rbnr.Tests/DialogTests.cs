@@ -53,6 +53,23 @@ public class DialogTests {
     }
 
     [Fact]
+    public void EverySetupHasItsRowInsideTheListOfBothDialogs() {
+        Pages.EmptyStore();
+        string[] saveOne = { "click btn_save", "click btn_add_save", "click OKButton" };
+        Plugin plugin = Editor(Enumerable.Repeat(saveOne, 6).SelectMany(actions => actions).Append("click btn_save").ToArray());
+        Assert.Equal(6 * 50, plugin.Find("can_recent_dat").Height);
+        EditorTests.Do(plugin, "click CancelButton", "click btn_load");
+        Assert.Equal(6 * 50, plugin.Find("can_recent_dat").Height);
+    }
+
+    [Fact]
+    public void SaveInGridModeWithAnEmptyBoxOpensNoDialogAndRaisesNoError() {
+        Plugin plugin = Editor("click radio_display_2", "type tb_cols", "click btn_save");
+        Assert.DoesNotContain("script ", plugin.Show());
+        Assert.Null(plugin.Find("tb_new_title"));
+    }
+
+    [Fact]
     public void DeletingTheLastSetupLeavesTheNoDataNotice() {
         Pages.EmptyStore();
         Plugin plugin = Editor("click btn_save", "click btn_add_save", "click OKButton", "click btn_save", "click delete0", "click OKButton", "click btn_save");

@@ -73,7 +73,7 @@ public class EditorTests {
         Assert.Equal((picture, 1.0, ""), (((System.Windows.Media.Imaging.BitmapImage)image.Source).UriSource.AbsoluteUri, image.Opacity, Text(plugin, "bnr0/tb_img")));
         Assert.Equal(("A", "A"), (ToolTipService.GetToolTip(image), ToolTipService.GetToolTip(plugin.Find("bnr0/btn_main"))));
         Assert.False(Shown(plugin, "bnr0/caution_img"));
-        Do(plugin, "click bnr0/btn_main", "type bnr0/tb_source " + picture.Replace(".png", ".gif"), "focus tb_size_width");
+        Do(plugin, "click bnr0/btn_main", "type bnr0/tb_url no url", "click bnr0/btn_main", "type bnr0/tb_source " + picture.Replace(".png", ".gif"), "focus tb_size_width");
         Assert.EndsWith("navigate http://a.example/ _blank\n", plugin.Show());
         Assert.True(Shown(plugin, "bnr0/caution_img"));
         Do(plugin, "type bnr0/tb_source no address", "focus tb_size_width");
@@ -102,8 +102,8 @@ public class EditorTests {
 
     [Fact]
     public void ValueOverItsLimitIsCutAndTheGridShowsItsSize() {
-        Plugin plugin = Editor("type tb_size_width 100000", "click radio_display_2", "type tb_rows 100", "type tb_cols 3", "type tb_padding 10");
-        Assert.Equal(("9999", "99"), (Text(plugin, "tb_size_width"), Text(plugin, "tb_rows")));
+        Plugin plugin = Editor("type tb_size_width 100000", "type tb_size_height 12345678901", "type tb_spd_move 1.25", "click radio_display_2", "type tb_rows 100", "type tb_cols 3", "type tb_padding 10");
+        Assert.Equal(("9999", "9999", "1.25", "99"), (Text(plugin, "tb_size_width"), Text(plugin, "tb_size_height"), Text(plugin, "tb_spd_move"), Text(plugin, "tb_rows")));
         Do(plugin, "type tb_size_width 100", "type tb_size_height 50", "type tb_rows 2");
         Assert.Equal(("縦 110 ピクセル", "横 320 ピクセルです"), (Text(plugin, "tb_group_size1"), Text(plugin, "tb_group_size2")));
     }
@@ -114,7 +114,7 @@ public class EditorTests {
         Assert.Equal(new[] { true, true, true, false, false, true }, new[] { "can_group1", "can_group2", "tb_group_rnd", "can_solo1", "can_solo2", "bnr0/can_static" }.Select(name => Shown(plugin, name)));
         Assert.Equal(263, Top(plugin, "can_order"));
         Assert.Equal("! bnr0/check_static is hidden or disabled\n", plugin.Do("check bnr0/check_static"));
-        Do(plugin, "click radio_rnd_2", "check bnr0/check_static", "type bnr0/tb_static1 3", "type bnr0/tb_static2 2");
+        Do(plugin, "click radio_rnd_2", "check bnr0/check_static", "type bnr0/tb_static1 1", "type bnr0/tb_static2 2", "type bnr0/tb_static1 12345678901");
         Assert.Equal("エラー：位置固定「縦」は1以上、2以下の数値で記入してください（整数のみ）", Error(plugin, "bnr0/err_static"));
         Do(plugin, "click radio_rnd_1");
         Assert.False(((Control)plugin.Find("bnr0/tb_static1")).IsEnabled);
