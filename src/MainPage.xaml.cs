@@ -192,7 +192,7 @@ namespace rbnr
 									if (static_list[i] != "")
 									{
 										string[] static_temp = static_list[i].Split('_');
-										if (static_temp.Length != 2 || !Regex.IsMatch(static_list[i], @"^[0-9]+_[0-9]+$"))
+										if (!Regex.IsMatch(static_list[i], @"^[0-9]+_[0-9]+$"))
 										{
 											bnr_err_flg++;
 											break;

@@ -199,13 +199,18 @@ namespace rbnr {
             }
         }
         
+        // The title to store: the placeholder is no title.
+        private string title_text(TextBox tb) {
+            return tb.Text == tb_default_txt ? "" : tb.Text;
+        }
+        
         private void add_save(object sender, RoutedEventArgs e) {
             set_time_now();
             // A new record goes first, so the newest is listed at the top; a newline is added only
             // when older data exists.
             // The record is built apart from current_data, so a second try after a failed write
-            // holds the settings once; the placeholder is no title.
-            string record = (tb_new_title.Text == tb_default_txt ? "" : tb_new_title.Text) + "\t" + current_data + "\t" + time_now;
+            // holds the settings once.
+            string record = title_text(tb_new_title) + "\t" + current_data + "\t" + time_now;
             if (dat_load_o != null && dat_load_o != "") {
                 record += "\n";
             }
@@ -225,7 +230,7 @@ namespace rbnr {
                     TextBox tb = (TextBox)FindName("title" + i.ToString());
                     // The chosen row keeps the title typed in its box but takes the current
                     // settings and a new time.
-                    data = data + (tb.Text == tb_default_txt ? "" : tb.Text) + "\t" + current_data + "\t" + time_now;
+                    data = data + title_text(tb) + "\t" + current_data + "\t" + time_now;
                 } else {
                     data += dat_load[i];
                 }
@@ -267,9 +272,9 @@ namespace rbnr {
                 string[] items = dat_load[i].Split('\t');
                 TextBox tb = (TextBox)FindName("title" + i.ToString());
                 // Lines without a row (an empty last line) are kept as they are, with their
-                // separator, so the line count stays the same; the placeholder is no title.
+                // separator, so the line count stays the same.
                 if (tb != null) {
-                    data = data + (tb.Text == tb_default_txt ? "" : tb.Text) + "\t" + items[1] + "\t" + items[2];
+                    data = data + title_text(tb) + "\t" + items[1] + "\t" + items[2];
                 } else {
                     data += dat_load[i];
                 }
