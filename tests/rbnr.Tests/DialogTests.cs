@@ -19,7 +19,11 @@ public class DialogTests {
     [Fact]
     public void SaveAddsNewestFirstOverwritesRenamesDeletesAndKeepsThemAcrossRestarts() {
         Pages.EmptyStore();
-        Plugin plugin = Editor("click btn_save");
+        // In grid mode an empty box stops the save before any dialog opens.
+        Plugin plugin = Editor("click radio_display_2", "type tb_cols", "click btn_save");
+        Assert.Null(plugin.Find("tb_new_title"));
+        Assert.DoesNotContain("script ", plugin.Show());
+        EditorTests.Do(plugin, "type tb_cols 2", "click radio_display_1", "click btn_save");
         Assert.True(EditorTests.Shown(plugin, "can_nodata"));
         EditorTests.Do(plugin, "type tb_new_title first", "click btn_add_save");
         Assert.Equal("データを保存しました。", EditorTests.Text(plugin, "tb_msg"));
@@ -50,23 +54,11 @@ public class DialogTests {
         Assert.Equal((true, true, "3"), (((RadioButton)plugin.Find("radio_display_2")).IsChecked == true, ((RadioButton)plugin.Find("radio_rnd_2")).IsChecked == true, EditorTests.Text(plugin, "tb_cols")));
         Assert.Equal("http://a.example/", EditorTests.Text(plugin, "bnr0/tb_url"));
         Assert.Null(plugin.Find("can1"));
-    }
-
-    [Fact]
-    public void EverySetupHasItsRowInsideTheListOfBothDialogs() {
-        Pages.EmptyStore();
-        string[] saveOne = { "click btn_save", "click btn_add_save", "click OKButton" };
-        Plugin plugin = Editor(Enumerable.Repeat(saveOne, 6).SelectMany(actions => actions).Append("click btn_save").ToArray());
+        // Six setups lie inside a list six rows high, in both dialogs.
+        EditorTests.Do(plugin, Enumerable.Repeat(new[] { "click btn_save", "click btn_add_save", "click OKButton" }, 5).SelectMany(actions => actions).Append("click btn_load").ToArray());
         Assert.Equal(6 * 50, plugin.Find("can_recent_dat").Height);
-        EditorTests.Do(plugin, "click CancelButton", "click btn_load");
+        EditorTests.Do(plugin, "click CancelButton", "click btn_save");
         Assert.Equal(6 * 50, plugin.Find("can_recent_dat").Height);
-    }
-
-    [Fact]
-    public void SaveInGridModeWithAnEmptyBoxOpensNoDialogAndRaisesNoError() {
-        Plugin plugin = Editor("click radio_display_2", "type tb_cols", "click btn_save");
-        Assert.DoesNotContain("script ", plugin.Show());
-        Assert.Null(plugin.Find("tb_new_title"));
     }
 
     [Fact]

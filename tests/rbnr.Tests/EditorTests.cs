@@ -114,7 +114,9 @@ public class EditorTests {
         Assert.Equal(new[] { true, true, true, false, false, true }, new[] { "can_group1", "can_group2", "tb_group_rnd", "can_solo1", "can_solo2", "bnr0/can_static" }.Select(name => Shown(plugin, name)));
         Assert.Equal(263, Top(plugin, "can_order"));
         Assert.Equal("! bnr0/check_static is hidden or disabled\n", plugin.Do("check bnr0/check_static"));
-        Do(plugin, "click radio_rnd_2", "check bnr0/check_static", "type bnr0/tb_static1 1", "type bnr0/tb_static2 2", "type bnr0/tb_static1 12345678901");
+        Do(plugin, "click radio_rnd_2", "check bnr0/check_static", "type bnr0/tb_static1 3", "type bnr0/tb_static2 2");
+        Assert.Equal("エラー：位置固定「縦」は1以上、2以下の数値で記入してください（整数のみ）", Error(plugin, "bnr0/err_static"));
+        Do(plugin, "type bnr0/tb_static1 1", "type bnr0/tb_static1 12345678901");
         Assert.Equal("エラー：位置固定「縦」は1以上、2以下の数値で記入してください（整数のみ）", Error(plugin, "bnr0/err_static"));
         Do(plugin, "click radio_rnd_1");
         Assert.False(((Control)plugin.Find("bnr0/tb_static1")).IsEnabled);
