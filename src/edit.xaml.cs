@@ -102,7 +102,7 @@ namespace rbnr
             // 「グループ表示」「物理演算」にチェックが入っているか選択して配置
             if (radio_display_2.IsChecked == true) { bnr.display_group(); }
             else { bnr.hide_group(); }
-            if (radio_rnd_2.IsChecked == true) { bnr.enabel_static_check(); }
+            if (radio_rnd_2.IsChecked == true) { bnr.enable_static_check(); }
             else { bnr.disable_static_check(); }
 
             // 管理する共通領域に張り付ける
@@ -668,7 +668,7 @@ namespace rbnr
             for (int k = 0; k < bnr_count; k++)
             {
                 temp_bnr = (edit_bnr)this.FindName("bnr" + k);
-                temp_bnr.enabel_static_check();
+                temp_bnr.enable_static_check();
             }
         }
 
@@ -1190,7 +1190,7 @@ namespace rbnr
             // 「グループ表示」「物理演算」にチェックが入っているか選択して表示
             if (radio_display_2.IsChecked == true) { bnr.display_group(); }
             else { bnr.hide_group(); }
-            if (radio_rnd_2.IsChecked == true) { bnr.enabel_static_check(); }
+            if (radio_rnd_2.IsChecked == true) { bnr.enable_static_check(); }
             else { bnr.disable_static_check(); }
 
             // 以下のデータをバナー「位置固定」に格納、記入がある場合はチェック済みに

@@ -181,7 +181,7 @@ namespace rbnr
             can_static.Visibility = System.Windows.Visibility.Collapsed;
             err_static.Visibility = System.Windows.Visibility.Collapsed;
         }
-        public void enabel_static_check()
+        public void enable_static_check()
         {
             check_static.IsEnabled = true;
 
