@@ -583,7 +583,7 @@ namespace rbnr
         /// <summary>
         /// プレビュー用のHTML文を作成
         /// </summary>
-        private void preview_build_source(string dat1, string dat2, string dat3, string dat4, string dat5, string dat6, string dat7, string dat8, string dat9, string dat10, string dat11)
+        private void preview_build_source(string set_source, string set_title, string set_url, string set_newwindow, string set_width, string set_height, string set_spd_move, string set_spd_stay, string set_group, string set_static, string set_ptn)
         {
             // HTML文作成
             html_source =
@@ -592,20 +592,20 @@ namespace rbnr
             html_source += "\t<param name=\"minRuntimeVersion\" value=\"4.0.50401.0\" />\n";
             html_source += "\t<param name=\"autoUpgrade\" value=\"true\" />\n";
             html_source += "\t<param name=\"initparams\" value=\"\n\t\t";
-            // Fields are comma-separated name=value pairs; dat9 and dat10 carry their own trailing
-            // comma in grid mode, and in single mode are empty so Ptn follows Spd directly.
-            html_source = html_source + dat1 + ",\n\t\t" + dat2 + ",\n\t\t" + dat3 + ",\n\t\t" + dat4 + ",Width=" + dat5 + ",Height=" + dat6 + ",Spd=" + dat7 + "_" + dat8 + "," + dat9 + dat10 + dat11;
+            // Fields are comma-separated name=value pairs; set_group and set_static carry their own
+            // trailing comma in grid mode, and in single mode are empty so Ptn follows Spd directly.
+            html_source = html_source + set_source + ",\n\t\t" + set_title + ",\n\t\t" + set_url + ",\n\t\t" + set_newwindow + ",Width=" + set_width + ",Height=" + set_height + ",Spd=" + set_spd_move + "_" + set_spd_stay + "," + set_group + set_static + set_ptn;
             html_source = html_source + "\" />\n\t" + html_noscript + "\n</object>\n";
         }
 
         /// <summary>
         /// 保存用のHTML文（表示が汚いので改行を減らす）
         /// </summary>
-        private void preview_build_source_save(string dat1, string dat2, string dat3, string dat4, string dat5, string dat6, string dat7, string dat8, string dat9, string dat10, string dat11)
+        private void preview_build_source_save(string set_source, string set_title, string set_url, string set_newwindow, string set_width, string set_height, string set_spd_move, string set_spd_stay, string set_group, string set_static, string set_ptn)
         {
             // Same field layout as the embed's initparams, without tags or line breaks, so rebuild
             // can parse either form.
-            html_source = dat1 + "," + dat2 + "," + dat3 + "," + dat4 + ",Width=" + dat5 + ",Height=" + dat6 + ",Spd=" + dat7 + "_" + dat8 + "," + dat9 + dat10 + dat11;
+            html_source = set_source + "," + set_title + "," + set_url + "," + set_newwindow + ",Width=" + set_width + ",Height=" + set_height + ",Spd=" + set_spd_move + "_" + set_spd_stay + "," + set_group + set_static + set_ptn;
         }
         #endregion
 
