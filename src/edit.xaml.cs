@@ -438,7 +438,7 @@ namespace rbnr
             System.Array.Sort(top_list);			// Top値でソート
             string checker = ",";       // 位置固定設定が被っていないか確認用
             string twin_check;
-            string tmp_url;
+            string tmp_static;
 
             // Top値でソートした結果に従って、プレビュー用データを作る
             for (int k = 0; k < preview_count; k++)
@@ -504,15 +504,15 @@ namespace rbnr
                     {
                         for (int j = int.Parse(tb_cols.Text); j > 0; j--)
                         {
-                            tmp_url = i + "_" + j;
+                            tmp_static = i + "_" + j;
 
                             // 物理演算の場合のバナーとして有効かチェック
-                            if (checker.Contains("," + tmp_url + ",") == false)
+                            if (checker.Contains("," + tmp_static + ",") == false)
                             {
                                 // Filler positions are prefixed with "-" because they follow the
                                 // last real entry, which had no trailing separator.
-                                dat_static = dat_static + "-" + tmp_url;
-                                checker = checker + tmp_url + ",";
+                                dat_static = dat_static + "-" + tmp_static;
+                                checker = checker + tmp_static + ",";
                                 count++;
                                 break;
                             }
