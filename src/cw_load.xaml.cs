@@ -182,16 +182,15 @@ namespace rbnr
         {
             // "submit3" becomes "\n3", and splitting on newline leaves the index "3" in the second
             // part.
-            string n = btn.Name.Replace("submit", "\n");
-            string[] n2 = n.Split('\n');
-            string[] dat_set = dat_load[int.Parse(n2[1])].Split('\t');
+            string[] name_parts = btn.Name.Replace("submit", "\n").Split('\n');
+            string[] dat_set = dat_load[int.Parse(name_parts[1])].Split('\t');
             current_data = dat_set[1];
             // Listeners are notified before the confirmation opens and this window closes.
             load_replace();
-            cw_msg c = new cw_msg();
-            c.msg = "データを読み込みました。";
-            c.set_msg();
-            c.Show();
+            cw_msg msg_window = new cw_msg();
+            msg_window.msg = "データを読み込みました。";
+            msg_window.set_msg();
+            msg_window.Show();
             // Closes with false even after a load, so a caller cannot tell a load from a cancel by
             // DialogResult.
             this.DialogResult = false;
