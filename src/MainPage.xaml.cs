@@ -293,7 +293,6 @@ namespace rbnr
 							}
 							else if (ptn_flg[0] == "2")
 							{
-								int[] group_static_flg = new int[source_list.Length];
 								for (int i = 0; i < source_list.Length; i++)
 								{
 									// Grid cell position is (size + gap) * column and (size + gap)
@@ -302,7 +301,6 @@ namespace rbnr
 									// 110.
 									double set_left_px = (bnr_width + int.Parse(group_list[2])) * (i % int.Parse(group_list[0]));
 									double set_top_px = (bnr_height + int.Parse(group_list[2])) * Math.Floor((double)(i / int.Parse(group_list[0])));
-									group_static_flg[static_flg[i]] = i;
 									set_bnr_group(HttpUtility.UrlDecode(source_list[static_flg[i]]), HttpUtility.UrlDecode(url_list[static_flg[i]]), HttpUtility.UrlDecode(title_list[static_flg[i]]), set_left_px, set_top_px, "bnr" + i.ToString(), window_list.Substring(static_flg[i], 1));
 								}
 							} else {

@@ -41,7 +41,6 @@ namespace rbnr
         Canvas temp_canvas = new Canvas();              // 一時的に値格納
         edit_bnr temp_bnr = new edit_bnr();             // 一時的に値格納
         private Dictionary<string, string> result_tbl;  // Left値とInt値のキーを格納
-        private Dictionary<string, string> result_data; // Left値配列
         private double[] top_list;                      // Left値を数値格納
         private string[] get_source;                    // 画像URL格納
         private string[] get_title;                     // ALT格納
@@ -161,7 +160,6 @@ namespace rbnr
         /// <param name="e">ボタンが押された時のオブジェクト</param>
         private void click_delete_bnr(object sender, RoutedEventArgs e)
         {
-            int count = 0;  // countをクリアしておく
             // total_delete is recounted from scratch here, including banners collapsed by earlier
             // deletes, because only the slots' visibility records what was removed.
             total_delete = 0;   // total_deleteをクリアしておく
@@ -191,7 +189,6 @@ namespace rbnr
 
                     total_delete++;	// 削除した数をカウント（count*bnr_height）
                 }
-                else { count++; }   // 表示中にあるものをカウント
             }
 
             string[] dlt_list = dlt_top.Split(',');     // 分析しやすいように配列に格納しておく
@@ -309,7 +306,6 @@ namespace rbnr
             get_static = new string[current_bnr_count];         // 取得した位置固定情報を格納
 
 	        result_tbl = new Dictionary<string, string>();      // Top値とInt値のテーブル
-            result_data = new Dictionary<string, string>();     // Top値を格納する配列
 
             // 変数初期化
             dat_source = "Source=";
@@ -410,7 +406,6 @@ namespace rbnr
                     {
                         // Static values are "row_col"; check_static holds each followed by "-", and
                         // the leading "-" keeps "1_1" from matching inside "11_1-".
-                        string[] static_preview = temp_bnr.bnr_static.Split('_');
                         // 同じ設定の位置固定がある場合はエラー
                         if (("-" + check_static).Contains("-" + temp_bnr.bnr_static + "-"))
                         {
@@ -437,7 +432,6 @@ namespace rbnr
         {
             System.Array.Sort(top_list);			// Top値でソート
             string checker = ",";       // 位置固定設定が被っていないか確認用
-            string twin_check;
             string tmp_static;
 
             // Top値でソートした結果に従って、プレビュー用データを作る
@@ -1267,7 +1261,6 @@ namespace rbnr
             get_static = new string[current_bnr_count];         // 取得した位置固定情報を格納
 
             result_tbl = new Dictionary<string, string>();      // Top値とInt値のテーブル
-            result_data = new Dictionary<string, string>();     // Top値を格納する配列
 
             // 変数初期化（プレビューと似た設定を行う）
             dat_source = "Source=";
