@@ -15,13 +15,13 @@ namespace rbnr
 	public partial class MainPage : UserControl
 	{
 		Random rnd = new Random();
-		bnr_solo temp_bnr_solo = new bnr_solo();
-		DoubleAnimationUsingKeyFrames kf1 = new DoubleAnimationUsingKeyFrames();
-		DoubleAnimationUsingKeyFrames kf2 = new DoubleAnimationUsingKeyFrames();
-		EasingDoubleKeyFrame kf1_1 = new EasingDoubleKeyFrame();
-		EasingDoubleKeyFrame kf1_2 = new EasingDoubleKeyFrame();
-		EasingDoubleKeyFrame kf2_1 = new EasingDoubleKeyFrame();
-		EasingDoubleKeyFrame kf2_2 = new EasingDoubleKeyFrame();
+		bnr_solo temp_bnr_solo;
+		DoubleAnimationUsingKeyFrames kf1;
+		DoubleAnimationUsingKeyFrames kf2;
+		EasingDoubleKeyFrame kf1_1;
+		EasingDoubleKeyFrame kf1_2;
+		EasingDoubleKeyFrame kf2_1;
+		EasingDoubleKeyFrame kf2_2;
 
 		public Dictionary<string, string> args;
 

@@ -35,11 +35,11 @@ namespace rbnr
         private string dat_sl_height = "";      // プレビュー結果のSL Height
         private string replace_dat = "";        // 設定データを読み込んだ時、この変数に格納
         private string html_noscript = "";      // NoScript用データの格納場所
-        private ComboBox temp_cb = new ComboBox();      // 一時的に値格納
-        private CheckBox temp_check = new CheckBox();   // 一時的に値格納
-        private RadioButton temp_radio = new RadioButton(); // 一時的に値格納
-        Canvas temp_canvas = new Canvas();              // 一時的に値格納
-        edit_bnr temp_bnr = new edit_bnr();             // 一時的に値格納
+        private ComboBox temp_cb;                       // 一時的に値格納
+        private CheckBox temp_check;                    // 一時的に値格納
+        private RadioButton temp_radio;                 // 一時的に値格納
+        Canvas temp_canvas;                             // 一時的に値格納
+        edit_bnr temp_bnr;                              // 一時的に値格納
         private Dictionary<string, string> result_tbl;  // Left値とInt値のキーを格納
         private double[] top_list;                      // Left値を数値格納
         private string[] get_source;                    // 画像URL格納
@@ -271,8 +271,7 @@ namespace rbnr
                     {
                         // 最初にチェックオンされているものと位置を入れ替え
                         double tmp_top = Canvas.GetTop(temp_canvas);
-                        Canvas tmp_canvas = new Canvas();
-                        tmp_canvas = (Canvas)this.FindName("can" + first);
+                        Canvas tmp_canvas = (Canvas)this.FindName("can" + first);
                         temp_canvas.SetValue(Canvas.TopProperty, Canvas.GetTop(tmp_canvas));
                         tmp_canvas.SetValue(Canvas.TopProperty, tmp_top);
                         return; // 位置を入れ替えたらそこで処理は終了
@@ -773,12 +772,10 @@ namespace rbnr
                 num_err_msg = "";		// エラー表示用のメッセージをクリア
 
                 // 調査するテキストボックスを選択
-                TextBox tmp = new TextBox();
-                tmp = (TextBox)this.FindName(textbox_list_basic[i, 0]);
+                TextBox tmp = (TextBox)this.FindName(textbox_list_basic[i, 0]);
 
                 // 表示するメッセージを選択
-                icon_err tmp_msg = new icon_err();
-                tmp_msg = (icon_err)this.FindName(textbox_list_basic[i, 3]);
+                icon_err tmp_msg = (icon_err)this.FindName(textbox_list_basic[i, 3]);
 
                 // テキストボックスの値を取得
                 string tb_check = tmp.Text;

@@ -19,7 +19,7 @@ namespace rbnr
         public string bnr_static="";
         public string err_static_msg = "";
 
-        CheckBox temp_check = new CheckBox();
+        CheckBox temp_check;
 
 
         public int bnr_cols = 10;
@@ -265,8 +265,7 @@ namespace rbnr
 
 
 
-                    TextBox tb = new TextBox();
-                    tb = this.FindName(textbox_list[i, 0]) as TextBox;
+                    TextBox tb = this.FindName(textbox_list[i, 0]) as TextBox;
                     string tb_val = tb.Text;
 
                     if (i == 1)
