@@ -986,10 +986,9 @@ namespace rbnr
         /// <param name="param_count">項目数</param>
         private void rebuild(string temp_re_data, int param_count)
         {
-            string html_temp = temp_re_data;
             // A value containing a raw comma or "=" would split wrongly; fields are URL-encoded so
             // those arrive as escapes in Source, Title and Url.
-            string[] param_data = html_temp.Split(',');
+            string[] param_data = temp_re_data.Split(',');
             string[] restore_data = new string[param_count];
             int replace_count = 0;
 

@@ -253,19 +253,17 @@ namespace rbnr
 
             string err_msg = "";
 
-            String[,] textbox_list= textbox_list_bnr;
-
             // The first box is checked against bnr_rows, the second against bnr_cols.
             int limit = bnr_rows;
             if (check_static.IsChecked == true)
             {
-                for (int i = 0; i < textbox_list.GetLength(0); i++)
+                for (int i = 0; i < textbox_list_bnr.GetLength(0); i++)
                 {
                     string err = "";
 
 
 
-                    TextBox tb = this.FindName(textbox_list[i, 0]) as TextBox;
+                    TextBox tb = this.FindName(textbox_list_bnr[i, 0]) as TextBox;
                     string tb_val = tb.Text;
 
                     if (i == 1)
@@ -276,14 +274,14 @@ namespace rbnr
 
                     // With the flag set, dots are removed and empty parts become "0", e.g. "2."
                     // gives "20", before the digit check.
-                    if (textbox_list[i, 2] == "1")
+                    if (textbox_list_bnr[i, 2] == "1")
                     {
                         string[] tb_val2 = tb_val.Split('.');
                         tb_val = "";
 
                         if (tb_val2.Length > 2)
                         {
-                            err = "エラー：" + textbox_list[i, 1] + "は0より大きい半角数字で記入してください（小数点以下設定可能）";
+                            err = "エラー：" + textbox_list_bnr[i, 1] + "は0より大きい半角数字で記入してください（小数点以下設定可能）";
                             num_check++;
                         }
                         else
@@ -303,13 +301,13 @@ namespace rbnr
                     {
                         if (double.Parse(tb_val) < 1 || double.Parse(tb_val) > limit)
                         {
-                            err = "エラー：" + textbox_list[i, 1] + "は1以上、" + limit + "以下の数値で記入してください（整数のみ）";
+                            err = "エラー：" + textbox_list_bnr[i, 1] + "は1以上、" + limit + "以下の数値で記入してください（整数のみ）";
                             num_check++;
                         }
                     }
                     else
                     {
-                        err = "エラー：" + textbox_list[i, 1] + "は1以上、" + limit + "以下の数値で記入してください（整数のみ）";
+                        err = "エラー：" + textbox_list_bnr[i, 1] + "は1以上、" + limit + "以下の数値で記入してください（整数のみ）";
                         num_check++;
                     }
 
