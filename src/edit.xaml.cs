@@ -382,7 +382,7 @@ namespace rbnr
                     num_err += temp_bnr.num_check;  // エラーの数を確認
 
                     // 設定内容を格納していく
-                    top_list[preview_count] = (double)Canvas.GetTop(temp_canvas);
+                    top_list[preview_count] = Canvas.GetTop(temp_canvas);
                     // The key is the Top value as text, e.g. 220 becomes "220"; two visible
                     // banners with equal Top would throw here.
                     result_tbl.Add(top_list[preview_count] + "", preview_count + "");
@@ -744,8 +744,8 @@ namespace rbnr
                 {
                     // Same size formula as preview_set_ptn but formatted with thousands separators
                     // for display only.
-                    dat_sl_width = string.Format("{0:#,0}", ((double)int.Parse(tb_size_width.Text) + int.Parse(tb_padding.Text)) * (double)(int.Parse(tb_cols.Text) - 1) + (double)int.Parse(tb_size_width.Text));
-                    dat_sl_height = string.Format("{0:#,0}", ((double)int.Parse(tb_size_height.Text) + int.Parse(tb_padding.Text)) * (double)(int.Parse(tb_rows.Text) - 1) + (double)int.Parse(tb_size_height.Text));
+                    dat_sl_width = string.Format("{0:#,0}", ((double)int.Parse(tb_size_width.Text) + int.Parse(tb_padding.Text)) * (int.Parse(tb_cols.Text) - 1) + int.Parse(tb_size_width.Text));
+                    dat_sl_height = string.Format("{0:#,0}", ((double)int.Parse(tb_size_height.Text) + int.Parse(tb_padding.Text)) * (int.Parse(tb_rows.Text) - 1) + int.Parse(tb_size_height.Text));
                     tb_group_size1.Text = "縦 " + dat_sl_height + " ピクセル";
                     tb_group_size2.Text = "横 " + dat_sl_width + " ピクセルです";
                 }
