@@ -3,7 +3,7 @@ using System.Threading;
 using System.Windows.Controls;
 using Xunit;
 
-// E7 and E8: the save and load dialogs over isolated storage, across restarts of the plug-in.
+// The save and load dialogs over isolated storage, across restarts of the plug-in.
 public class DialogTests {
     private static readonly string[] OneRow = { "click btn_add", "type bnr0/tb_source " + Pages.Picture("a.png", 40, 20) };
 

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Xunit;
 
-// E1-E6, E9 and A2: the editor opened from src/rbnr.html, driven as a person would.
+// The editor opened from src/rbnr.html, driven as a person would, and an error in a handler.
 public class EditorTests {
     internal static Plugin Editor(params string[] actions) {
         Plugin plugin = new Plugin(Pages.Editor);

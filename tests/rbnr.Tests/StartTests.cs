@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Xunit;
 
-// A1 and V1: the plug-in starts App with the page's initparams; MainPage shows the editor, the
+// The plug-in starts App with the page's initparams; MainPage shows the editor, the
 // banners, or the settings error.
 public class StartTests {
     [Fact]

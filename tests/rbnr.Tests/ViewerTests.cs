@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Xunit;
 
-// V2-V6: rotation, the grid, the banner image, clicks and context menus.
+// The viewer: rotation, the grid, the banner image, clicks and context menus.
 public class ViewerTests {
     private static string Banners(string ptn, params string[] changes) {
         return Pages.Viewer(new[] {
